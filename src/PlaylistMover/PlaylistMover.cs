@@ -377,6 +377,11 @@ namespace Playlist_mover_form_end_c_sharp
             //update the global definition of what the first data grid's row number is.
             firstDataGridSelectedRow = indexNumber;
             //find the index number in the associative array.
+            if (dataGridView1.Rows[indexNumber].Cells[0].Value == null)
+            {
+                ////panic, the row has no values yet
+                return;
+            }
             String datagridInfo = dataGridView1.Rows[indexNumber].Cells[0].Value.ToString();
             indexNumber = Convert.ToInt32(datagridInfo);
             if(!ArtistDictionary.ContainsKey(indexNumber))
@@ -455,6 +460,11 @@ namespace Playlist_mover_form_end_c_sharp
             DataGridView dgv = sender as DataGridView;
             String SelectedIndex = dgv.CurrentCell.RowIndex.ToString();
             int indexNumber = Convert.ToInt32(SelectedIndex);
+            if (dataGridView2.Rows[indexNumber].Cells[0].Value == null)
+            {
+                ////panic, the row has no values yet
+                return;
+            }
             String datagridInfo = dataGridView2.Rows[indexNumber].Cells[0].Value.ToString();
             indexNumber = Convert.ToInt32(datagridInfo);
             if (SelectedPathDictionary.ContainsKey(1) == false)
@@ -694,6 +704,10 @@ namespace Playlist_mover_form_end_c_sharp
 
         private String ConvertToWindowsPath(String PathString)
         {
+            if (PathString == "")
+            {
+                return PathString;
+            }
             Uri uri = new Uri(PathString);
             PathString = uri.LocalPath;
             string needle = "\\\\localhost\\";
@@ -721,7 +735,7 @@ namespace Playlist_mover_form_end_c_sharp
         private String[] GetLastParts(String PathString)
         {
             String[] result ;
-            String[] split = { @"\" };
+            String[] split = { @"\", "/" };
             result = PathString.Split(split, System.StringSplitOptions.RemoveEmptyEntries);
             String filename;
             String immediateParentFolderPart;
