@@ -66,6 +66,11 @@ namespace Playlist_mover_form_end_c_sharp
             InitializeComponent();
             dataGridView1.CellEnter += new DataGridViewCellEventHandler(dataGridView1_Cellenter);
             dataGridView2.CellEnter += new DataGridViewCellEventHandler(dataGridView2_Cellenter);
+            //Mono raises CellDoubleClick but never CellContentDoubleClick.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                dataGridView2.CellDoubleClick += new DataGridViewCellEventHandler(dataGridView2_CellContentDoubleClick);
+            }
 
             dataGridView1.Columns.Add("Index", "Index");
             dataGridView1.Columns.Add("Value", "File Status");
