@@ -207,7 +207,7 @@ namespace System.Data.OleDb
         {
             for (int start = 0; start + phrase.Count <= words.Count; start++)
             {
-                if (phrase.Select((word, i) => words[start + i] == word).All(same => same))
+                if (words.Skip(start).Take(phrase.Count).SequenceEqual(phrase))
                 {
                     return true;
                 }

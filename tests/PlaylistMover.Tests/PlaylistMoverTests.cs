@@ -15,6 +15,8 @@ public class PlaylistMoverTests : IDisposable
     private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     private readonly string music;
     private readonly string xml;
+    private readonly string live;
+    private readonly string plain;
     private readonly string elsewhere;
     private readonly string olderTwice;
     private readonly string newerTwice;
@@ -24,15 +26,15 @@ public class PlaylistMoverTests : IDisposable
     {
         music = Path.Combine(folder, "Music");
         xml = Path.Combine(folder, "Playlist.xml");
-        string live = Mp3(Path.Combine(music, "O'Brien", "Live", "01 Don't Stop (Live).mp3"), "Don't Stop (Live)", "O'Brien", "Live", 3);
+        live = Mp3(Path.Combine(music, "O'Brien", "Live", "01 Don't Stop (Live).mp3"), "Don't Stop (Live)", "O'Brien", "Live", 3);
         olderTwice = Mp3(Path.Combine(music, "Mix", "B", "02 Twice.mp3"), "Twice", "Duo", "Pair", 2);
         newerTwice = Mp3(Path.Combine(music, "Mix", "A", "02 Twice.mp3"), "Twice", "Duo", "Pair", 1);
         elsewhere = Mp3(Path.Combine(folder, "Elsewhere", "03 Away.mp3"), "Away", "Solo", "Far", 1);
-        Mp3(Path.Combine(music, "Band", "Record", "04 Plain.mp3"), null, null, null, 1);
+        plain = Mp3(Path.Combine(music, "Band", "Record", "04 Plain.mp3"), null, null, null, 1);
         File.WriteAllText(xml, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><plist version=\"1.0\"><dict><key>Tracks</key><dict>"
             + Track(0, "Don't Stop (Live)", "O'Brien", "Live", "file://localhost/C:/Old/Renamed/Track.mp3")
             + Track(1, "Twice", "Duo", "Pair", "file://localhost/C:/Old/Duo/Pair/02%20Twice.mp3")
-            + Track(2, "Away", "Solo", "Far", new Uri(elsewhere).AbsoluteUri.Replace("file:///", "file://localhost/"))
+            + Track(2, "Away", "Solo", "Far", Location(elsewhere))
             + Track(3, "Ghost", "Nobody", "Nowhere", null)
             + Track(4, "Plain", null, null, "file://localhost/C:/Old/Band/Record/04%20Plain.mp3")
             + "</dict></dict></plist>");
@@ -79,6 +81,11 @@ public class PlaylistMoverTests : IDisposable
             + "<key>Name</key><string>" + name + "</string><key>Total Time</key><integer>" + (181000 + id * 1000) + "</integer>"
             + (artist == null ? "" : "<key>Artist</key><string>" + artist + "</string><key>Album</key><string>" + album + "</string>")
             + (location == null ? "" : "<key>Location</key><string>" + location + "</string>") + "</dict>";
+    }
+
+    private static string Location(string path)
+    {
+        return new Uri(path).AbsoluteUri.Replace("file:///", "file://localhost/");
     }
 
     private T Field<T>(string name)
@@ -198,9 +205,9 @@ public class PlaylistMoverTests : IDisposable
         ChooseNewerTwiceAndExport("playlistFormatM3U", m3u);
         string nl = Environment.NewLine;
         Assert.Equal("#EXTM3U" + nl
-            + "#EXTINF:181,O'Brien - Don't Stop (Live)" + nl + Path.Combine(music, "O'Brien", "Live", "01 Don't Stop (Live).mp3") + nl
+            + "#EXTINF:181,O'Brien - Don't Stop (Live)" + nl + live + nl
             + "#EXTINF:182,Duo - Twice" + nl + newerTwice + nl
-            + "#EXTINF:185, - Plain" + nl + Path.Combine(music, "Band", "Record", "04 Plain.mp3") + nl,
+            + "#EXTINF:185, - Plain" + nl + plain + nl,
             File.ReadAllText(m3u, Encoding.GetEncoding(28591)));
     }
 
@@ -213,10 +220,10 @@ public class PlaylistMoverTests : IDisposable
             .Select(key => ((XElement)key.NextNode).Value).ToArray();
         Assert.Equal(new[]
         {
-            new Uri(Path.Combine(music, "O'Brien", "Live", "01 Don't Stop (Live).mp3")).AbsoluteUri.Replace("file:///", "file://localhost/"),
-            new Uri(newerTwice).AbsoluteUri.Replace("file:///", "file://localhost/"),
-            new Uri(elsewhere).AbsoluteUri.Replace("file:///", "file://localhost/"),
-            new Uri(Path.Combine(music, "Band", "Record", "04 Plain.mp3")).AbsoluteUri.Replace("file:///", "file://localhost/"),
+            Location(live),
+            Location(newerTwice),
+            Location(elsewhere),
+            Location(plain),
         }, locations);
     }
 
