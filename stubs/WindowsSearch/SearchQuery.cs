@@ -174,11 +174,7 @@ namespace System.Data.OleDb
                 Take();
             }
             Expect(")");
-            // One word, or a "quoted phrase" in which "" stands for a double quote.
-            if (term.Length >= 2 && term.StartsWith("\"") && term.EndsWith("\""))
-            {
-                term = term.Substring(1, term.Length - 2).Replace("\"\"", "\"");
-            }
+            // One word, or a "quoted phrase": its double quotes, like all punctuation, only separate words.
             List<string> phrase = Words(term);
             return item => phrase.Count > 0 && item.Values(property).Any(value => ContainsPhrase(Words(value), phrase));
         }
