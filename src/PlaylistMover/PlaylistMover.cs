@@ -668,8 +668,6 @@ namespace Playlist_mover_form_end_c_sharp
             partOfQuer = removeFromBeginning(partOfQuer, "[");
             partOfQuer = removeFromBeginning(partOfQuer, "-");
             partOfQuer = partOfQuer.Replace("'", "''");
-            partOfQuer = partOfQuer.Replace("(", "'(");
-            partOfQuer = partOfQuer.Replace(")", "')");
             partOfQuer = partOfQuer.Replace("\"", "\"\"");
             return partOfQuer;
         }

@@ -66,7 +66,7 @@ namespace System.Data.OleDb
             return found.Select(item => columns.Select(column => string.Join("; ", item.Values(column))).ToArray()).ToList();
         }
 
-        // SQL string literals take '' for a quote; AQS escapes brackets as '( and ').
+        // SQL string literals take '' for a quote.
         private void Tokenize(string sql)
         {
             int i = 0;
@@ -86,7 +86,7 @@ namespace System.Data.OleDb
                         {
                             literal.Append(sql[i]);
                         }
-                        else if (i + 1 < sql.Length && "'()".IndexOf(sql[i + 1]) >= 0)
+                        else if (i + 1 < sql.Length && sql[i + 1] == '\'')
                         {
                             literal.Append(sql[++i]);
                         }
