@@ -417,19 +417,20 @@ namespace Playlist_mover_form_end_c_sharp
                 results = SearchForFile(SearchArtistName,SearchAlbumArtistName,SearchAlbumName,SearchSongName,lastParts[0],lastParts[1],lastParts[2],lastParts[3]);
                 Dictionary<int, String> tableResults = results[0];
 
+                //see if the result needs to be automatically selected in dataGridView2
+                if (SelectedPathDictionary.ContainsKey(indexNumber))
+                {
+                    if (DestinationPathDictionary.ContainsKey(indexNumber))
+                    {
+                        foundPathFromGrid1 = DestinationPathDictionary[indexNumber];
+                    }
+                }
+
                 dataGridBottomFresh = 1;
                 dataGridView2.Rows.Clear();
                 foreach (KeyValuePair<int, String> res in tableResults)
                 {
                     dataGridView2.Rows.Add(res.Key, res.Value);
-                }
-                //see if the result needs to be automatically selected in dataGridView2
-                if (SelectedPathDictionary.ContainsKey(indexNumber))
-                {
-                    if (DestinationPathDictionary.ContainsKey(SelectedPathDictionary[indexNumber]))
-                    {
-                        foundPathFromGrid1 = DestinationPathDictionary[SelectedPathDictionary[indexNumber]];
-                    }
                 }
 
                 dataGridBottomFresh = 2;
