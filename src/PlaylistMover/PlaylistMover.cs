@@ -291,9 +291,9 @@ namespace Playlist_mover_form_end_c_sharp
                 }else if(PlFormat == "xml"){
                     saveFileDialog1.Filter = "XML Document|*.xml";
                 }
-                saveFileDialog1.ShowDialog();
+                DialogResult result = saveFileDialog1.ShowDialog();
 
-                String myExportFile = saveFileDialog1.FileName;
+                String myExportFile = result == DialogResult.OK ? saveFileDialog1.FileName : "";
                 if (PlFormat == "xml") {
                     XDocument xdoc = XDocument.Load(ExEmEllFile);
                     XElement processing_root = xdoc.XPathSelectElement("/plist");

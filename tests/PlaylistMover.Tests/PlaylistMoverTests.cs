@@ -209,6 +209,12 @@ public class PlaylistMoverTests : IDisposable
             + "#EXTINF:182,Duo - Twice" + nl + newerTwice + nl
             + "#EXTINF:185, - Plain" + nl + plain + nl,
             File.ReadAllText(m3u, Encoding.GetEncoding(28591)));
+
+        // Cancelling the next export keeps the file written.
+        string written = File.ReadAllText(m3u);
+        Field<RadioButton>("playlistFormatXML").Checked = true;
+        ClickAnswering("go_button", "saveFileDialog1", m3u, "Cancel");
+        Assert.Equal(written, File.ReadAllText(m3u));
     }
 
     [Fact]
