@@ -34,7 +34,7 @@ namespace Playlist_mover_form_end_c_sharp
             this.xml_file_display = new System.Windows.Forms.TextBox();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.reportFind = new System.Windows.Forms.TextBox();
-            this.myMusicPathDilog = new System.Windows.Forms.FolderBrowserDialog();
+            this.myMusicPathDialog = new System.Windows.Forms.FolderBrowserDialog();
             this.musicPathButton = new System.Windows.Forms.Button();
             this.MusicPathDesc = new System.Windows.Forms.Label();
             this.dataGridView2 = new System.Windows.Forms.DataGridView();
@@ -106,9 +106,9 @@ namespace Playlist_mover_form_end_c_sharp
             this.reportFind.TabIndex = 4;
             this.reportFind.TextChanged += new System.EventHandler(this.reportFind_TextChanged);
             // 
-            // myMusicPathDilog
+            // myMusicPathDialog
             // 
-            this.myMusicPathDilog.RootFolder = System.Environment.SpecialFolder.MyComputer;
+            this.myMusicPathDialog.RootFolder = System.Environment.SpecialFolder.MyComputer;
             // 
             // musicPathButton
             // 

@@ -36,7 +36,7 @@ namespace Playlist_mover_form_end_c_sharp
 
         private int firstDataGridSelectedRow;
         private string foundPathFromGrid1;
-        private string ExEmEllFile
+        private string XmlFile
         {
             get; set;
         }
@@ -48,7 +48,7 @@ namespace Playlist_mover_form_end_c_sharp
         private DataGridView dataGridView1;
         private bool ConversionRan = false;
         private TextBox reportFind;
-        private FolderBrowserDialog myMusicPathDilog;
+        private FolderBrowserDialog myMusicPathDialog;
         private Button musicPathButton;
         private String myMusicPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
         private Label MusicPathDesc;
@@ -95,7 +95,7 @@ namespace Playlist_mover_form_end_c_sharp
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            ExEmEllFile = "empty";
+            XmlFile = "empty";
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -106,11 +106,11 @@ namespace Playlist_mover_form_end_c_sharp
             {
                 ClearDictionarys();
                 ConversionRan = false;
-                ExEmEllFile = openFileDialog1.FileName;
-                xml_file_display.Text = ExEmEllFile;
+                XmlFile = openFileDialog1.FileName;
+                xml_file_display.Text = XmlFile;
 
                 //start
-                XDocument xdoc = XDocument.Load(ExEmEllFile);
+                XDocument xdoc = XDocument.Load(XmlFile);
                 Debug.WriteLine("XML Loaded");
                 //plist (root node)
                 //<dict>
@@ -267,14 +267,14 @@ namespace Playlist_mover_form_end_c_sharp
             }
             else
             {
-                ExEmEllFile = "empty";
+                XmlFile = "empty";
             }
             Console.WriteLine(result); // <-- For debugging use.
         }
 
         private void go_button_Click(object sender, EventArgs e)
         {
-            if (ExEmEllFile != "empty")
+            if (XmlFile != "empty")
             {
                 string PlFormat = "m3u";
                 if (playlistFormatM3U.Checked == true) {
@@ -295,7 +295,7 @@ namespace Playlist_mover_form_end_c_sharp
 
                 String myExportFile = result == DialogResult.OK ? saveFileDialog1.FileName : "";
                 if (PlFormat == "xml") {
-                    XDocument xdoc = XDocument.Load(ExEmEllFile);
+                    XDocument xdoc = XDocument.Load(XmlFile);
                     XElement processing_root = xdoc.XPathSelectElement("/plist");
                     string myLocationNode = "dict/dict/dict/key[text()='Location']/following-sibling::*[position()=1][name()='string']";
                     foreach (KeyValuePair<int, String> file_pair in FilenameDictionary)
@@ -835,10 +835,10 @@ namespace Playlist_mover_form_end_c_sharp
         private void musicPathButton_Click(object sender, EventArgs e)
         {
             Debug.WriteLine("My Music Load Button Clicked");
-            DialogResult result = myMusicPathDilog.ShowDialog();
+            DialogResult result = myMusicPathDialog.ShowDialog();
             if (result == DialogResult.OK)
             {
-                myMusicPath = myMusicPathDilog.SelectedPath;
+                myMusicPath = myMusicPathDialog.SelectedPath;
                 MusicPathDesc.Text = myMusicPath;
             }
         }

@@ -122,7 +122,7 @@ public class PlaylistMoverTests : IDisposable
 
     private DataGridView LoadPlaylist()
     {
-        ClickAnswering("musicPathButton", "myMusicPathDilog", music, "OK");
+        ClickAnswering("musicPathButton", "myMusicPathDialog", music, "OK");
         ClickAnswering("button_load_xml", "openFileDialog1", xml, "Open");
         return Field<DataGridView>("dataGridView1");
     }
@@ -146,7 +146,7 @@ public class PlaylistMoverTests : IDisposable
     public void ChoosingTheMusicFolderShowsItInTheLabel()
     {
         Directory.CreateDirectory(music);
-        ClickAnswering("musicPathButton", "myMusicPathDilog", music, "OK");
+        ClickAnswering("musicPathButton", "myMusicPathDialog", music, "OK");
         Assert.Equal(music, Field<Label>("MusicPathDesc").Text);
     }
 
