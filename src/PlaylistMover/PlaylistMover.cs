@@ -517,18 +517,16 @@ namespace Playlist_mover_form_end_c_sharp
         private Dictionary<int, String>[] SearchForFile(string artistName, string albumArtistName, string albumName, string songName, string fileName, string immediateParentFolderPart, string parentFolderPart, string parentParentFolderPart)
         {
             int SearchStatus = 0;
-            string connectionString = @"Provider=Search.CollatorDSO;Extended Properties=""Application=Windows""";
-            OleDbConnection conn = new OleDbConnection(connectionString);
             String SearchQuery;
-            String OriginalSongFile, OriginalSongArtistInfo, OriginalSongAlbumInfo, OriginalSongSongName;
-            OriginalSongFile = EscapeQuotes(fileName);
-            OriginalSongArtistInfo = EscapeQuotes(immediateParentFolderPart);
-            OriginalSongAlbumInfo = EscapeQuotes(parentFolderPart);
-            OriginalSongSongName = EscapeQuotes(parentParentFolderPart);
+            String SongFileName, ImmediateParentFolder, ParentFolder, ParentParentFolder;
+            SongFileName = EscapeQuotes(fileName);
+            ImmediateParentFolder = EscapeQuotes(immediateParentFolderPart);
+            ParentFolder = EscapeQuotes(parentFolderPart);
+            ParentParentFolder = EscapeQuotes(parentParentFolderPart);
             string musicScope = EscapeQuotes(myMusicPath);
             Dictionary<int, string> query_results = new Dictionary<int, string>();
 
-            if(OriginalSongFile == "" || OriginalSongFile == "/")
+            if(SongFileName == "" || SongFileName == "/")
             {
                 Dictionary<int,string> emptyResult = new Dictionary<int,string>();
                 Dictionary<int, String>[] b = new Dictionary<int, String>[2];
@@ -542,35 +540,35 @@ namespace Playlist_mover_form_end_c_sharp
             artistName = AQSEscape(artistName);
             albumArtistName = AQSEscape(albumArtistName);
             albumName = AQSEscape(albumName);
-            string artistAddBitIgnore;
             string artistAddBit;
+            string albumArtistAddBit;
             if(artistName != ""){
-                artistAddBitIgnore = @"CONTAINS(""System.Music.Artist"",'"""+artistName+@"""',1033)";
-            }else{
-                artistAddBitIgnore = "";
-            }
-            if(albumArtistName != ""){
-                artistAddBit = @"CONTAINS(""System.Music.Artist"",'"""+albumArtistName+@"""',1033)";
+                artistAddBit = @"CONTAINS(""System.Music.Artist"",'"""+artistName+@"""',1033)";
             }else{
                 artistAddBit = "";
             }
+            if(albumArtistName != ""){
+                albumArtistAddBit = @"CONTAINS(""System.Music.Artist"",'"""+albumArtistName+@"""',1033)";
+            }else{
+                albumArtistAddBit = "";
+            }
             string orSepereator;
-            if(artistAddBit != "" && artistAddBitIgnore != "")
+            if(albumArtistAddBit != "" && artistAddBit != "")
             {
                 orSepereator = " OR ";
             }
             else{
                 orSepereator = "";
             }
-            string parenn;
-            string parenc;
-            if(artistAddBit == "" && artistAddBitIgnore == ""){
-                parenn = "";
-                parenc = "";
+            string openParen;
+            string closeParen;
+            if(albumArtistAddBit == "" && artistAddBit == ""){
+                openParen = "";
+                closeParen = "";
             }
             else{
-                parenn = " AND (";
-                parenc = ")";
+                openParen = " AND (";
+                closeParen = ")";
             }
             string albumAddBit;
             if(albumName != "")
@@ -583,48 +581,47 @@ namespace Playlist_mover_form_end_c_sharp
 
                 SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:"+musicScope+"'" +
                               @" AND CONTAINS(""System.Kind"",'music',1033)"+
-                              @" AND CONTAINS(""System.Filename"",'""" + OriginalSongFile + @"""',1033)"+
-                              " AND (CONTAINS(\"System.Title\",'\"" + songName + "\"',1033)" + parenn + artistAddBitIgnore + orSepereator + artistAddBit + parenc + albumAddBit + ")";
+                              @" AND CONTAINS(""System.Filename"",'""" + SongFileName + @"""',1033)"+
+                              " AND (CONTAINS(\"System.Title\",'\"" + songName + "\"',1033)" + openParen + artistAddBit + orSepereator + albumArtistAddBit + closeParen + albumAddBit + ")";
                 Debug.WriteLine(SearchQuery);
                 query_results = FileSearchDatabaseQuery(SearchQuery);
             //the song filename search went nowhere, triple album combo
             if (query_results.Count==0)
             {
-                if (OriginalSongSongName != "")
+                if (ParentParentFolder != "")
                 {
-                    string myalb = OriginalSongSongName + @"\" + OriginalSongAlbumInfo + @"\" + OriginalSongArtistInfo + @"\" + OriginalSongFile;
-                    SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + myalb + @"""',1033)";
+                    string threeDeepPath = ParentParentFolder + @"\" + ParentFolder + @"\" + ImmediateParentFolder + @"\" + SongFileName;
+                    SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + threeDeepPath + @"""',1033)";
                     query_results = FileSearchDatabaseQuery(SearchQuery);
                 }
                 //same thing but with the double combo
                 if (query_results.Count == 0)
                 {
-                    if (OriginalSongAlbumInfo != "")
+                    if (ParentFolder != "")
                     {
-                        string myalbf = OriginalSongAlbumInfo + @"\" + OriginalSongArtistInfo + @"\" + OriginalSongFile;
+                        string twoDeepPath = ParentFolder + @"\" + ImmediateParentFolder + @"\" + SongFileName;
                         Debug.WriteLine(@"|going 2 deep|");
-                        SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + myalbf + @"""',1033)";
+                        SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + twoDeepPath + @"""',1033)";
                         query_results = FileSearchDatabaseQuery(SearchQuery);
                     }
                     //same thing albumartist/filename
                     if (query_results.Count == 0)
                     {
-                        if (OriginalSongArtistInfo != "")
+                        if (ImmediateParentFolder != "")
                         {
                             Debug.WriteLine(@"|going 1 deep|");
-                            string myalbff = OriginalSongArtistInfo + @"\" + OriginalSongFile;
-                            SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + myalbff + @"""',1033)";
+                            string oneDeepPath = ImmediateParentFolder + @"\" + SongFileName;
+                            SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.ItemPathDisplay"",'""" + oneDeepPath + @"""',1033)";
                             query_results = FileSearchDatabaseQuery(SearchQuery);
                         }
                         //seach with filename only
                         if (query_results.Count == 0)
                         {
                             //filename
-                            if (OriginalSongFile != "" && OriginalSongFile != "/")
+                            if (SongFileName != "" && SongFileName != "/")
                             {
-                                string myalbffnocty = OriginalSongFile;
-                                Debug.WriteLine(@"|going 0 deep| file=" + OriginalSongFile);
-                                SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.Filename"",'""" + myalbffnocty + @"""',1033)";
+                                Debug.WriteLine(@"|going 0 deep| file=" + SongFileName);
+                                SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" + @" AND CONTAINS(""System.Filename"",'""" + SongFileName + @"""',1033)";
                                 query_results = FileSearchDatabaseQuery(SearchQuery);
                             }
                             if (query_results.Count == 0)
@@ -632,7 +629,7 @@ namespace Playlist_mover_form_end_c_sharp
                                 //seach again, with songname and no artist
                                 SearchQuery = @"SELECT System.ItemPathDisplay, System.FileName FROM SystemIndex WHERE SCOPE='file:" + musicScope + "'" +
                                               @" AND CONTAINS(""System.Kind"",'music',1033)" +
-                                              " AND (CONTAINS(\"System.Title\",'\"" + songName + "\"',1033)" + parenn + artistAddBitIgnore + orSepereator + artistAddBit + parenc + albumAddBit + ")";
+                                              " AND (CONTAINS(\"System.Title\",'\"" + songName + "\"',1033)" + openParen + artistAddBit + orSepereator + albumArtistAddBit + closeParen + albumAddBit + ")";
                                 Debug.WriteLine(SearchQuery);
                                 query_results = FileSearchDatabaseQuery(SearchQuery);
                             }
