@@ -651,20 +651,20 @@ namespace Playlist_mover_form_end_c_sharp
             return value.Replace("'", "''");
         }
 
-        private string removeFromBeginning(string removee,string toRemove)
+        private string prefixIfStartsWith(string value,string start)
         {
-            if(removee.IndexOf(toRemove) == 0)
+            if(value.IndexOf(start) == 0)
             {
-                removee = "q "+removee;
+                value = "q "+value;
             }
-            return removee;
+            return value;
         }
 
         private string AQSEscape(string partOfQuer)
         {
-            partOfQuer = removeFromBeginning(partOfQuer, "(");
-            partOfQuer = removeFromBeginning(partOfQuer, "[");
-            partOfQuer = removeFromBeginning(partOfQuer, "-");
+            partOfQuer = prefixIfStartsWith(partOfQuer, "(");
+            partOfQuer = prefixIfStartsWith(partOfQuer, "[");
+            partOfQuer = prefixIfStartsWith(partOfQuer, "-");
             partOfQuer = partOfQuer.Replace("'", "''");
             partOfQuer = partOfQuer.Replace("\"", "\"\"");
             return partOfQuer;
