@@ -122,7 +122,6 @@ namespace Playlist_mover_form_end_c_sharp
                             //moving on to tracks
                             //<dict>
                 string tracksPath = "dict/dict/dict";
-                XElement element = xdoc.XPathSelectElement("/plist/dict/dict/dict");
                 //dict (for each)
                 
                         //<key>Track ID</key>
@@ -194,12 +193,11 @@ namespace Playlist_mover_form_end_c_sharp
                 //start looping.
                 foreach (KeyValuePair<int, String> file_pair in FilenameDictionary)
                 {
-                    string SearchFileName;
                     string SearchArtistName, SearchAlbumArtistName, SearchAlbumName;
                     string SearchSongName, CompleteFilePath;
                     int FoundStatus;
                     string[] lastParts;
-                    Dictionary<int, String>[] resultsDD;
+                    Dictionary<int, String>[] searchResults;
 
                     SearchArtistName = ArtistDictionary[file_pair.Key];
                     SearchAlbumArtistName = AlbumArtistDictionary[file_pair.Key];
@@ -207,9 +205,8 @@ namespace Playlist_mover_form_end_c_sharp
                     SearchSongName = SongDictionary[file_pair.Key];
                     CompleteFilePath = ConvertToWindowsPath(file_pair.Value);
                     lastParts = GetLastParts(CompleteFilePath);
-                    resultsDD = new Dictionary<int, string>[2];
-                    resultsDD = SearchForFile(SearchArtistName,SearchAlbumArtistName,SearchAlbumName,SearchSongName,lastParts[0],lastParts[1],lastParts[2],lastParts[3]);
-                    Dictionary<int, String> results = resultsDD[0];
+                    searchResults = SearchForFile(SearchArtistName,SearchAlbumArtistName,SearchAlbumName,SearchSongName,lastParts[0],lastParts[1],lastParts[2],lastParts[3]);
+                    Dictionary<int, String> results = searchResults[0];
                     if (results.ContainsKey(1))
                     {
                         FoundStatus = 2;
@@ -308,7 +305,6 @@ namespace Playlist_mover_form_end_c_sharp
                                 //get node value to check if it's the one we're looking for.
                                 String f = ((XText)item.FirstNode).Value;
                                 XNode myReplace = item.FirstNode;
-                                f = f.ToString();
                                 if (f == file_pair.Value)
                                 {
                                     if (DestinationPathDictionary.ContainsKey(file_pair.Key))
@@ -351,8 +347,7 @@ namespace Playlist_mover_form_end_c_sharp
                         m3uString += duration.ToString()+",";
                         m3uString+= ArtistDictionary[file_pair.Key]+" - "+SongDictionary[file_pair.Key];
                         m3uString+=Environment.NewLine;
-                        String NeedChange = DestinationPathDictionary[file_pair.Key];
-                        m3uString+=NeedChange;
+                        m3uString+=DestinationPathDictionary[file_pair.Key];
                         m3uString+=Environment.NewLine;
                     }
                     Debug.WriteLine(m3uString);
@@ -377,8 +372,7 @@ namespace Playlist_mover_form_end_c_sharp
         private void dataGridView1_Cellenter(object sender, EventArgs e)
         {
             DataGridView dgv = sender as DataGridView;
-            String SelectedIndex = dgv.CurrentCell.RowIndex.ToString();
-            int indexNumber = Convert.ToInt32(SelectedIndex);
+            int indexNumber = dgv.CurrentCell.RowIndex;
             //update the global definition of what the first data grid's row number is.
             firstDataGridSelectedRow = indexNumber;
             //find the index number in the associative array.
@@ -413,8 +407,7 @@ namespace Playlist_mover_form_end_c_sharp
 
                 Debug.WriteLine(lastParts[0] + " - " + lastParts[1] + " - " + lastParts[2]);
 
-                Dictionary<int, String>[] results = new Dictionary<int, String>[2];
-                results = SearchForFile(SearchArtistName,SearchAlbumArtistName,SearchAlbumName,SearchSongName,lastParts[0],lastParts[1],lastParts[2],lastParts[3]);
+                Dictionary<int, String>[] results = SearchForFile(SearchArtistName,SearchAlbumArtistName,SearchAlbumName,SearchSongName,lastParts[0],lastParts[1],lastParts[2],lastParts[3]);
                 Dictionary<int, String> tableResults = results[0];
 
                 //see if the result needs to be automatically selected in dataGridView2
@@ -443,8 +436,7 @@ namespace Playlist_mover_form_end_c_sharp
         private void dataGridView2_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView dgv = sender as DataGridView;
-            String SelectedIndex = dgv.CurrentCell.RowIndex.ToString();
-            int indexNumber = Convert.ToInt32(SelectedIndex);
+            int indexNumber = dgv.CurrentCell.RowIndex;
             Debug.WriteLine("Double Click: "+indexNumber);
             //launch music
             String pathLook = dataGridView2.Rows[indexNumber].Cells[1].Value.ToString();
@@ -464,8 +456,7 @@ namespace Playlist_mover_form_end_c_sharp
         {
 
             DataGridView dgv = sender as DataGridView;
-            String SelectedIndex = dgv.CurrentCell.RowIndex.ToString();
-            int indexNumber = Convert.ToInt32(SelectedIndex);
+            int indexNumber = dgv.CurrentCell.RowIndex;
             if (dataGridView2.Rows[indexNumber].Cells[0].Value == null)
             {
                 ////panic, the row has no values yet
@@ -789,7 +780,6 @@ namespace Playlist_mover_form_end_c_sharp
                 foreach (var item in collection)
                 {
                     stringFound = ((XText)item.FirstNode).Value;
-                    stringFound = stringFound.ToString();
                     Debug.WriteLine(stringFound);
                     SourcePath.Add(seq, stringFound);
                     seq++;
@@ -812,7 +802,6 @@ namespace Playlist_mover_form_end_c_sharp
                 foreach (var item in collection)
                 {
                     stringFound = ((XText)item.FirstNode).Value;
-                    stringFound = stringFound.ToString();
                     Debug.WriteLine(stringFound);
                 }
             }
